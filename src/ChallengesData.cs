@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Serializable so Unity serializers can store both challenge lists.
+/// </summary>
+[System.Serializable]
+public class ChallengesData
+{
+    public List<string> defaultChallenges;
+    public List<string> userChallenges;
+
+
+}
