@@ -74,9 +74,8 @@ public class CYFGame : MonoBehaviour
 
     void LogPlayedGame(string reason)
     {
-        // Seconds gives only the seconds component of the span, which is 0..59, not the total
-        // elapsed time.
-        int playedTime = DateTime.Now.Subtract(gameStartTime).Seconds;
+        // TotalSeconds is the whole elapsed time, not only the 0..59 seconds component.
+        int playedTime = (int)DateTime.Now.Subtract(gameStartTime).TotalSeconds;
     }
 
     void initInstructionsWindow()

@@ -28,13 +28,12 @@ public class Database : MonoBehaviour {
 			settingsFilePath = Application.persistentDataPath + "/" + settingsFile;
             challengesFilePath = Application.persistentDataPath + "/" + challengesFile;
 
-			// These values are written to disk before read(), so the following readSettings loads
-			// them back rather than keeping the in-memory copy.
+			read();
+
+			// Set after read(), so the saved settings are kept and only the language is forced.
 			instance.settings.lang = "chinese";
 			instance.settings.langSelected = true;
 			instance.saveSettings();
-
-			read();
 
 			temp = new Temporary();
 		} else if (instance != this) {

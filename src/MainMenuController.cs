@@ -56,6 +56,12 @@ public class MainMenuController : MonoBehaviour {
 			thumbsScrollPosition = thumbsScrollRect.normalizedPosition;
 		});
 
+		if (Database.instance.settings.firstRun) {
+			Instantiate (firstRunInstructionsWindowPrefab, canvas).ShowWindow ();
+		} else if (!Database.instance.settings.gdprConsentShown) {
+			ShowGDPRConsent ();
+		}
+
 	}
 
 	void Update(){
@@ -75,9 +81,8 @@ public class MainMenuController : MonoBehaviour {
 	/// </summary>
 	public void StartSelectedGame(){
 		if (selectedGameId == "RANDOM_GAME") {
-			// Random.Range with ints excludes the upper bound, so the last entry of CYF.games is
-			// never picked here.
-			CYF.Game game = CYF.games[Random.Range (0, CYF.games.Length - 1)];
+			// Random.Range with ints excludes the upper bound, so any entry of CYF.games can be picked.
+			CYF.Game game = CYF.games[Random.Range (0, CYF.games.Length)];
 			CYFGame.currentGame = game;
 			Database.instance.temp.gamesPlayed++;
 			SceneManager.LoadScene (game.gameScene);

@@ -84,14 +84,14 @@ public class MathWars : CYFGame {
 	}
 
 	/// <summary>
-	/// Only buttons still in DEFAULT state count, so disabled or already marked buttons are
+	/// Only buttons still in CLICKABLE state count, so disabled or already marked buttons are
 	/// ignored.
 	/// </summary>
 	public void checkAnswer(AnswerButton button){
 		if (!IsIngame ()) {
 			return;
 		}
-		if (button.getState () == AnswerButton.AnswerState.DEFAULT) {
+		if (button.getState () == AnswerButton.AnswerButtonState.CLICKABLE) {
 			if (button.player == CYF.Player.BLUE) {
 				bluePlayed = true;
 			} else {

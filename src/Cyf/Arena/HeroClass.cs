@@ -1,0 +1,4 @@
+namespace Cyf.Arena
+{
+    public enum HeroClass { Attacker, DamageDealer, Healer }
+}
