@@ -100,6 +100,8 @@ public class GameHost
         return sb.ToString();
     }
 
+    static string Alpha(Color c) => c.a < 0.995f ? " alpha " + c.a.ToString("0.00", CultureInfo.InvariantCulture) : "";
+
     static void Show(GameObject g, int depth, StringBuilder sb)
     {
         if (!g.activeInHierarchy) return;
@@ -107,9 +109,9 @@ public class GameHost
         if (g.GetComponent<Text>() is Text text && text != null)
             sb.Append(" \"").Append(text.text).Append('"').Append(text.color == Color.white ? "" : " " + text.color.ToHex());
         if (g.GetComponent<Image>() is Image image && image != null)
-            sb.Append(' ').Append(image.enabled ? image.color.ToHex() : "(no image)");
+            sb.Append(' ').Append(image.enabled ? image.color.ToHex() + Alpha(image.color) : "(no image)");
         if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && sprite != null && sprite.enabled)
-            sb.Append(" sprite ").Append(sprite.color.ToHex());
+            sb.Append(" sprite ").Append(sprite.color.ToHex() + Alpha(sprite.color));
         if (g.GetComponent<Button>() is Button button && button != null && (!button.interactable || !button.enabled))
             sb.Append(" (cannot be clicked)");
         if (g.GetComponent<CYFGame>() is CYFGame game && game != null)

@@ -48,7 +48,7 @@ public class MenuTests
     public void FirstRunThenConsentUntilAccepted()
     {
         var h = TestHost.New();
-        h.Run("frames 1", "click Canvas/FirstRunWindow(Clone)/GotIt", "wait 0.6");
+        h.Run("wait 0.6", "click Canvas/FirstRunWindow(Clone)/GotIt", "wait 0.6");
         Assert.Null(h.Find("Canvas/FirstRunWindow(Clone)"));
         Assert.NotNull(h.Find("Canvas/ConsentWindow"));
         h = h.Restart();
