@@ -12,7 +12,7 @@ public static partial class Scenes
 		var k = Kit.GameScene();
 		var wrap = Kit.UI("ShakeContentWrapper", k.Canvas, 1920, 1080).transform;
 		var hurt = Kit.Prefab("Hurt", 60, 60);
-		hurt.AddComponent<Image>();
+		hurt.AddComponent<Image>().color = CYF.RedColor;
 		var g = k.Attach<RedHands>();
 		g.ShakeContentWrapper = wrap;
 		// The blue hand, turned half round, reaches right and the red one left.
@@ -81,11 +81,11 @@ public static partial class Scenes
 		g.table = Grid(k.Canvas, "Table", new Vector2(300, 300), 3).transform;
 	}
 
-	/// <summary>An empty cell: a light Image and a Button.</summary>
+	/// <summary>An empty cell: a white Image and a Button.</summary>
 	static GameObject DuelCell(float size)
 	{
 		var c = Kit.Prefab("Cell", size, size);
-		c.AddComponent<Image>().color = Color.white;
+		c.AddComponent<Image>();
 		c.AddComponent<Button>();
 		return c;
 	}
