@@ -109,7 +109,7 @@ public class GameHost
         if (g.GetComponent<Text>() is Text text && text != null)
             sb.Append(" \"").Append(text.text).Append('"').Append(text.color == Color.white ? "" : " " + text.color.ToHex());
         if (g.GetComponent<Image>() is Image image && image != null)
-            sb.Append(' ').Append(image.enabled ? image.color.ToHex() + Alpha(image.color) : "(no image)");
+            sb.Append(' ').Append(image.enabled ? image.color.ToHex() + Alpha(image.color) + (image.sprite != null ? " " + image.sprite.name : "") : "(no image)");
         if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && sprite != null && sprite.enabled)
             sb.Append(" sprite ").Append(sprite.color.ToHex() + Alpha(sprite.color));
         if (g.GetComponent<Button>() is Button button && button != null && (!button.interactable || !button.enabled))
