@@ -52,7 +52,7 @@ namespace UnityEngine
         }
 
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && (transform.parent == null ? !Engine.Holds(this) : transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>First activation wakes the components below; re-activation sends OnEnable.</summary>
         public void SetActive(bool value)

@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Space, Escape, Q, E, A, D, W, S, Return }
+    public enum KeyCode { None, Space, Escape, Q, E }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -77,7 +77,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log", message?.ToString());
-        public static void LogError(object message) { Engine.ErrorCount++; Engine.Print("log", "error: " + message); }
+        public static void LogError(object message) => Engine.Print("log", "error: " + message);
     }
 
     public class TextAsset : Object
