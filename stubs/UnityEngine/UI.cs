@@ -84,11 +84,13 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        /// <summary>A click reaches onClick only on an active, enabled and interactable button.</summary>
+        /// <summary>A click reaches onClick only on an active, enabled and interactable button; what a
+        /// listener throws is logged, as the engine's event system does.</summary>
         public bool Click()
         {
             if (!gameObject.activeInHierarchy || !enabled || !interactable) return false;
-            onClick.Invoke();
+            try { onClick.Invoke(); }
+            catch (Exception e) { Engine.Report(e); }
             return true;
         }
     }
