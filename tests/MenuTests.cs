@@ -161,10 +161,10 @@ public class MenuTests
         var level = new GameObject("Level");
         level.SetActive(false);
         var frame = new GameObject("Frame");
-        frame.transform.SetParent(level.transform);
-        new GameObject("Icon").transform.SetParent(frame.transform);
+        frame.transform.SetParent(level.transform, false);
+        new GameObject("Icon").transform.SetParent(frame.transform, false);
         var lockChild = new GameObject("Lock");
-        lockChild.transform.SetParent(frame.transform);
+        lockChild.transform.SetParent(frame.transform, false);
         level.AddComponent<CheckLock>().x = x;
         level.SetActive(true);
         return lockChild.activeSelf;

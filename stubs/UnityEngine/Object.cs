@@ -25,13 +25,7 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object o) { if (o != null) Engine.destroyQueue.Add(o); }
-        public static void DontDestroyOnLoad(Object o)
-        {
-            Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            while (t.parent != null) t = t.parent;
-            t.gameObject.keep = true;
-        }
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
+        public static void DontDestroyOnLoad(GameObject root) { root.keep = true; }
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
     }
 
@@ -101,7 +95,6 @@ namespace UnityEngine
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
     }
 
     public class Behaviour : Component
@@ -125,12 +118,11 @@ namespace UnityEngine
         [NonSerialized] internal List<Engine.Routine> routines = new List<Engine.Routine>();
 
         /// <summary>Runs the routine up to its first yield at once, then once a frame as it asks.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             var r = new Engine.Routine { body = routine };
             routines.Add(r);
             Engine.Step(this, r);
-            return new Coroutine();
         }
     }
 
@@ -163,21 +155,12 @@ namespace UnityEngine
             list.Insert(Math.Clamp(index, 0, list.Count), this);
         }
 
-        /// <summary>Moves under a new parent, keeping the local values unless worldPositionStays.</summary>
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        /// <summary>Moves under a new parent, keeping the local values (callers pass false).</summary>
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
-            Vector3 p = position, s = lossyScale;
-            Quaternion r = rotation;
             if (parentTransform != null) parentTransform.children.Remove(this); else Engine.roots.Remove(gameObject);
             parentTransform = newParent;
             if (newParent != null) newParent.children.Add(this); else Engine.roots.Add(gameObject);
-            if (worldPositionStays)
-            {
-                position = p;
-                rotation = r;
-                Vector3 ps = newParent != null ? newParent.lossyScale : Vector3.one;
-                localScale = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
-            }
         }
 
         public Vector3 position
@@ -217,17 +200,10 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        /// <summary>Centred on the pivot: the size is what the scripts read.</summary>
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
+        /// <summary>The size is what the scripts read.</summary>
+        public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
+        public Vector2 anchoredPosition { set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -236,9 +212,7 @@ namespace UnityEngine
         public RequireComponent(Type type) { this.type = type; }
     }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

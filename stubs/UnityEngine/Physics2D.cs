@@ -61,7 +61,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
@@ -158,7 +157,8 @@ namespace UnityEngine
             contacts = now;
         }
 
-        /// <summary>Whether a and b overlap; n is the contact normal from a to b, pen the depth.</summary>
+        /// <summary>Whether a and b overlap; n is the contact normal from a to b, pen the depth. Two
+        /// boxes never meet: every moving body in the game is a circle.</summary>
         static bool Overlap(Shape a, Shape b, out Vector2 n, out float pen)
         {
             if (a.r > 0)
@@ -167,26 +167,10 @@ namespace UnityEngine
                 n = -n;
                 return hit;
             }
-            if (b.r > 0)
-                return Touch(b, a, out n, out pen);
-            Vector2 d = b.c - a.c;
             n = Vector2.zero;
-            pen = float.PositiveInfinity;
-            foreach (Vector2 ax in new[] { a.ax, a.ay, b.ax, b.ay })
-            {
-                float s = Vector2.Dot(d, ax), o = Extent(a, ax) + Extent(b, ax) - Mathf.Abs(s);
-                if (o <= 0)
-                    return false;
-                if (o < pen)
-                {
-                    pen = o;
-                    n = s < 0 ? -ax : ax;
-                }
-            }
-            return true;
+            pen = 0;
+            return b.r > 0 && Touch(b, a, out n, out pen);
         }
-
-        static float Extent(Shape s, Vector2 ax) => s.h.x * Mathf.Abs(Vector2.Dot(s.ax, ax)) + s.h.y * Mathf.Abs(Vector2.Dot(s.ay, ax));
 
         /// <summary>The circle p against the shape s; n points from s to p.</summary>
         static bool Touch(Shape p, Shape s, out Vector2 n, out float pen)

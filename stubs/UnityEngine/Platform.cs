@@ -8,8 +8,8 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Space, Escape, Q, E }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Space, Escape, Q, E }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -99,7 +99,7 @@ namespace UnityEngine
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            if (typeof(T) != typeof(Sprite) || !Directory.Exists(Dir(path))) return new T[0];
+            if (!Directory.Exists(Dir(path))) return new T[0];
             return Directory.GetFiles(Dir(path)).Select(Path.GetFileNameWithoutExtension).OrderBy(n => n, StringComparer.Ordinal)
                 .Select(n => (T)(Object)new Sprite(n)).ToArray();
         }
@@ -150,11 +150,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
-        public void Play() { isPlaying = true; isPaused = false; }
-        public void Pause() { isPlaying = false; isPaused = true; }
-        public void Stop() { isPlaying = false; isPaused = false; }
+        public void Play() { }
+        public void Pause() { }
+        public void Stop() { }
     }
 
     public enum TouchScreenKeyboardType { Default }

@@ -39,7 +39,6 @@ namespace UnityEngine
     /// <summary>Bounds come from the position, the size and the scale; nothing is drawn.</summary>
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
         public Vector2 size = Vector2.one;
         public Bounds bounds
