@@ -37,8 +37,8 @@ public class GameHost
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : "";
-        // A player sees a new scene's first frame before touching it.
-        if (Engine.SceneJustLoaded && System.Array.IndexOf(new[] { "click", "key", "touch", "release", "type", "cancel" }, words[0]) >= 0) Engine.RunFrame();
+        // Input reaches the scene after every Start that waits, as in the engine.
+        if (System.Array.IndexOf(new[] { "click", "key", "touch", "release", "type", "cancel" }, words[0]) >= 0) Engine.RunStarts();
         switch (words[0])
         {
             case "": break;

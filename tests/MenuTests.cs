@@ -105,7 +105,7 @@ public class MenuTests
     public void ChallengeEditorAddsEditsAndAsksFirst()
     {
         var h = TestHost.New();
-        h.Run("click Canvas/Challenges", "frames 1", "click Canvas/Add", "type Kiss the floor", "click Canvas/Add", "type ");
+        h.Run("click Canvas/Challenges", "click Canvas/Add", "type Kiss the wall", "click Canvas/List/Row(Clone)/Edit", "type Kiss the floor", "click Canvas/Add", "type ");
         h = h.Restart();
         h.Run("click Canvas/Challenges", "frames 2");
         Assert.Equal(38, h.Find("Canvas/List").transform.childCount);
