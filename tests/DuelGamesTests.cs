@@ -26,14 +26,16 @@ public class DuelGamesTests
         var h = TestHost.New().Play("RED_HANDS");
         Transform wrap = h.Find("Canvas/ShakeContentWrapper").transform;
         string a = Attacker(h), d = Other(a);
-        h.Run(Attack, "frames 20");
+        h.Run("key Escape", "wait 0.6");
+        Assert.Equal(CYFGame.GameState.PAUSE, CYFGame.baseInstance.GetState());
+        h.Run("click Canvas/PauseWindow(Clone)/Resume", "wait 0.6", "key Q", "frames 20");
         Assert.NotEqual(Vector3.zero, wrap.localPosition);
         h.Run("wait 1.5");
         Assert.Equal(Vector3.zero, wrap.localPosition);
         Assert.Equal("1", Score(h, a));
         Assert.NotNull(h.Find("Canvas/ShakeContentWrapper/" + d + "Hand/Hurt(Clone)"));
         Assert.Equal(d, Attacker(h));
-        h.Run(Attack, "frames 2", Dodge, "wait 1.5");
+        h.Run(Attack, "frames 2", "key E", "wait 1.5");
         Assert.Equal("0", Score(h, d));
         Assert.Equal(a, Attacker(h));
         for (int i = 0; i < 4; i++)

@@ -63,7 +63,7 @@ namespace Cyf
             }
 
             // Update is called once per frame
-            private void Update()
+            protected override void onUpdate()
             {
                 // Keyboard shortcuts reach the same handlers, so the same state checks apply.
                 if(Input.GetKeyDown(KeyCode.Q))
