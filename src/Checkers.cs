@@ -87,7 +87,7 @@ public class Checkers : CYFGame
         // Which size the board should be?
         // Current Height.
         float ratio = 1920f / 1080f;
-        float screenRatio = Screen.width / Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
         GridLayoutGroup grid = table.GetComponent<GridLayoutGroup>();
         cellSize = grid.cellSize.x; // = y.
         // The cell size is recomputed from the board height only when the screen is wider than
@@ -108,7 +108,7 @@ public class Checkers : CYFGame
             {
                 checkersTable[j, i] = Instantiate(tableImagePrefab, table).GetComponent<RectTransform>();
                 // Cells where i + j is odd are black, and discs are placed only on those cells.
-                checkersTable[j, i].gameObject.GetComponent<Image>().color = ((i + j) % 2 != 0) ? Color.black : CYF.HexToColor("c2b59n");
+                checkersTable[j, i].gameObject.GetComponent<Image>().color = ((i + j) % 2 != 0) ? Color.black : CYF.HexToColor("c2b59b");
             }
         }
     }

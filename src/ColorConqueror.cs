@@ -50,7 +50,7 @@ public class ColorConqueror : CYFGame
         circlesTable.constraintCount = table[0];
 
         float ratio = 1920f / 1080f;
-        float screenRatio = Screen.width / Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
         if (screenRatio > ratio)
         {
             // This shrinks the grid on wide screens. Example: a width of 2560 gives a scale of

@@ -101,6 +101,7 @@ public class GamesTests
     public void CheckersCapturesChainsAndCrownsUntilRedIsGone()
     {
         var h = TestHost.New().Play("CHECKERS");
+        Assert.Equal(CYF.HexToColor("c2b59b"), h.Get<Image>("Canvas/Table/Cell(Clone)#0").color);
         Assert.Equal("Blue", Turn(h));
         int Reds() => Engine.Live<Disc>().Count(d => d.player == CYF.Player.RED);
         int most = 0;
@@ -117,6 +118,17 @@ public class GamesTests
         Assert.Equal(2, Engine.Live<Disc>().Count(d => d.queenImage.gameObject.activeSelf && d.possibleDirections.Count == 4));
         h.Run("wait 1");
         Won(h, "Blue");
+    }
+
+    [Fact]
+    public void AScreenWiderThan16By9SquaresCheckersCellsToTheBoardAndShrinksColorConqueror()
+    {
+        var h = TestHost.New();
+        Screen.width = 2000;
+        Assert.Equal(125, h.Play("CHECKERS").Get<GridLayoutGroup>("Canvas/Table").cellSize.x);
+        h = TestHost.New();
+        Screen.width = 2000;
+        Assert.Equal(0.96f, h.Play("COLOR_CONQUEROR").Find("Canvas/Circles").transform.localScale.x, 3);
     }
 
     [Fact]

@@ -161,6 +161,12 @@ public class PhysicsGamesTests
             turn.switchTurn();
         h.Run("click Canvas/InstructionsWindow(Clone)/Play", "wait 0.6");
 
+        // Empty space at (-5, 1.5), above the blue healer, picks no hero.
+        h.Run("touch 0 420 702", "touch 0 200 702");
+        Assert.False(h.Get<SpriteRenderer>("DirectionPredictor/AimArrow").enabled);
+        h.Run("release 0", "wait 1");
+        Assert.Equal(new Vector3(-5, 0, 0), h.Find("BlueHealer").transform.position);
+
         // The blue attacker at (-5, 3), pulled to the left: it aims at the red attacker at (5, 3).
         h.Run("touch 0 420 864", "touch 0 200 864");
         var target = h.Get<Hero>("RedAttacker");

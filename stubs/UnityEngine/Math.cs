@@ -163,9 +163,10 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
+    /// <summary>1920×1080 from each Engine.Reset; a test may set another size.</summary>
     public static class Screen
     {
-        public static int width => 1920;
-        public static int height => 1080;
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
     }
 }

@@ -42,7 +42,7 @@ namespace Cyf.Arena
             {
                 // Picks the hero under the pointer. Only the first hit while nothing is selected
                 // counts.
-                RaycastHit2D hit = Physics2D.Raycast(pointer.GetWorldPosition(), Vector2.down, 100, HeroesLayerMask);
+                RaycastHit2D hit = Physics2D.Raycast(pointer.GetWorldPosition(), Vector2.zero, 100, HeroesLayerMask);
                 if (hit && selectedHero == null)
                 {
                     selectedHero = hit.transform.gameObject.GetComponent<Hero>();
