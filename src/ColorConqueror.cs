@@ -110,7 +110,7 @@ public class ColorConqueror : CYFGame
             } else
             {
                 // An empty RectTransform fills the grid slot so the shape keeps its layout.
-                Instantiate(new GameObject().AddComponent<RectTransform>(), circlesTable.transform);
+                new GameObject().AddComponent<RectTransform>().SetParent(circlesTable.transform, false);
             }
         }
           

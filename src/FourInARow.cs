@@ -139,6 +139,7 @@ public class FourInARow : CYFGame {
 		}
 
 		count = 0;
+		pairs.Clear();
 		for (int ii = 0; ii < 5; ii++) {
 			if (scoreTable[ii,j] == player) {
 				count++;
@@ -158,6 +159,7 @@ public class FourInARow : CYFGame {
 		int ii2 = i - minRow;
 		int jj2 = j - minRow;
 		count = 0;
+		pairs.Clear();
 		while (ii2 < 5 && jj2 < 6) {
 			if (scoreTable[ii2,jj2] == player) {
 				count ++;
@@ -179,6 +181,7 @@ public class FourInARow : CYFGame {
 		ii2 = i - minRow;
 		jj2 = j + minRow;
 		count = 0;
+		pairs.Clear();
 		while (ii2 < 5 && jj2 >= 0) {
 			if (scoreTable[ii2,jj2] == player) {
 				count ++;

@@ -151,6 +151,10 @@ public class MathWars : CYFGame {
 
 		// Reaching below zero means the 10 seconds ran out with no correct answer.
 		if (seconds < 0) {
+			for (int i = 0; i < 4; i++) {
+				blueAnswerButtons [i].setUnclickableState ();
+				redAnswerButtons [i].setUnclickableState ();
+			}
 			switchProblem ();
 		} else {
 			blueTimer.text = seconds + "";

@@ -122,7 +122,8 @@ public class jjAction : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Destroys the components directly without calling onStop or removing them from activeActions.
+	/// Destroys the components directly without calling onStop; OnDestroy takes them out of
+	/// activeActions.
 	/// </summary>
 	public static void ClearGameObject(GameObject gameObject) {
 		jjAction[] actions = gameObject.GetComponents<jjAction>();
@@ -595,6 +596,13 @@ public class jjAction : MonoBehaviour {
 		
 		DestroyAction(this);
 		Destroy(this);
+	}
+
+	/// <summary>
+	/// An action destroyed with its object, its scene or ClearGameObject leaves activeActions too.
+	/// </summary>
+	void OnDestroy() {
+		DestroyAction(this);
 	}
 	
 	/*
