@@ -110,7 +110,7 @@ public class HigherLower : CYFGame
         jjAction.AddAction(c.gameObject, jjAction.ScaleTo(new Vector3(1.3f, 1.3f, 1f), cardMoveTime, jjAction.EaseType.Pow2));
         // CheckCard runs only after 1.4 seconds, about 0.7 waiting plus 0.7 flip, so the verdict
         // follows the reveal.
-        jjAction.AddAction(gameObject, jjAction.Wait(1.4000001f).setOnComplete(CheckCard));
+        jjAction.AddAction(gameObject, jjAction.Wait(waitBeforeCardFlipTime + cardFlipTime).setOnComplete(CheckCard));
     }
 
     private void CheckCard()
