@@ -186,14 +186,14 @@ public class MathWars : CYFGame {
 		int operation = Random.Range (0, 4);
 		if (operation == 0) { //ADD
 			// Addends: first 10 to 99, second 5 to 99, so sums range 15 to 198.
-			int number1 = Random.Range (maxSeconds, 100);
+			int number1 = Random.Range (10, 100);
 			int number2 = Random.Range (5, 100);
 			answer = number1 + number2;
 			blueProblem.text = number1 + " + " + number2;
 			redProblem.text = number1 + " + " + number2;
 		} else if (operation == 1) { //SUBSTRACT
-			int number1 = Random.Range (maxSeconds, 200);
-			int number2 = Random.Range (maxSeconds, 100);
+			int number1 = Random.Range (10, 200);
+			int number2 = Random.Range (10, 100);
 			// Swapping keeps the larger number first so the answer is never negative.
 			if (number2 > number1) {
 				int tempNumber = number1;
