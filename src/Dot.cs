@@ -106,10 +106,10 @@ public class Dot : MonoBehaviour {
     }
 
     /// <summary>
-    /// The grid is fixed at 6x6 dots, indices 0 to 5.
+    /// The grid is DAB.TABLE_SIZE dots square.
     /// </summary>
     private bool valid(int i, int j) {
-        if(i>=0 && i<6 && j>=0 && j<6)
+        if(i>=0 && i<DAB.TABLE_SIZE && j>=0 && j<DAB.TABLE_SIZE)
             return true;
         
         return false;

@@ -118,14 +118,13 @@ public class FourInARow : CYFGame {
 
 	/// <summary>
 	/// Checks the row, the column and both diagonals through (i,j) for four consecutive discs of
-	/// the player. A gap resets both the count and the collected cells. The bounds 6 and 5 match
-	/// cols and rows.
+	/// the player. A gap resets both the count and the collected cells.
 	/// </summary>
 	private List<IntPair> hasWon(int i, int j, Player player) {
 		List<IntPair> pairs = new List<IntPair>();
 
 		int count = 0;
-		for (int jj = 0; jj < 6; jj++) {
+		for (int jj = 0; jj < cols; jj++) {
 			if (scoreTable[i,jj] == player) {
 				count++;
 				pairs.Add(new IntPair(i, jj));
@@ -140,7 +139,7 @@ public class FourInARow : CYFGame {
 
 		count = 0;
 		pairs.Clear();
-		for (int ii = 0; ii < 5; ii++) {
+		for (int ii = 0; ii < rows; ii++) {
 			if (scoreTable[ii,j] == player) {
 				count++;
 				pairs.Add(new IntPair(ii, j));
@@ -160,7 +159,7 @@ public class FourInARow : CYFGame {
 		int jj2 = j - minRow;
 		count = 0;
 		pairs.Clear();
-		while (ii2 < 5 && jj2 < 6) {
+		while (ii2 < rows && jj2 < cols) {
 			if (scoreTable[ii2,jj2] == player) {
 				count ++;
 				pairs.Add(new IntPair(ii2, jj2));
@@ -177,12 +176,12 @@ public class FourInARow : CYFGame {
 
 		// The anti-diagonal start is min(i, 5-j) steps down and to the right. For example, (2,4)
 		// starts at (1,5) and then moves up and to the left.
-		minRow = min(i,6-j-1);
+		minRow = min(i,cols-j-1);
 		ii2 = i - minRow;
 		jj2 = j + minRow;
 		count = 0;
 		pairs.Clear();
-		while (ii2 < 5 && jj2 >= 0) {
+		while (ii2 < rows && jj2 >= 0) {
 			if (scoreTable[ii2,jj2] == player) {
 				count ++;
 				pairs.Add(new IntPair(ii2, jj2));
