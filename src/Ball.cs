@@ -83,7 +83,7 @@ public class Ball : MonoBehaviour
 
             // A hit on the paddle edge gives factor 1 and a 30° bounce; the center gives 0°. The
             // factor is not clamped.
-            float y = (float)(transform.localPosition.y - collision.transform.localPosition.y);
+            float y = transform.localPosition.y - collision.transform.localPosition.y;
             float bounceFactor = y / (Paddle.height / 2);
             
             float angle = maxAngle * bounceFactor;

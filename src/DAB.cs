@@ -49,7 +49,7 @@ public class DAB : CYFGame
 	void Start()
 	{
 		float gameRes = 16.0f / 9.0f;
-		float screenRes = (float)Screen.width / (float)Screen.height;
+		float screenRes = (float)Screen.width / Screen.height;
 		// Screens wider than 16:9 resize the cells to fit the table height. With a height of 700
 		// each cell is (700 + 20) / 6 = 120.
 		if(screenRes > gameRes)
