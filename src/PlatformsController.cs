@@ -54,7 +54,7 @@ public class PlatformsController : CYFGame {
 	public ParticleSystem RedTrail;
 	public ParticleSystem BlueTrail;
 
-	int counterce = 0;
+	int spawnCount = 0;
 
 	protected override void onAwake() {
 		if (instance != null) {
@@ -125,11 +125,11 @@ public class PlatformsController : CYFGame {
 	}
 
 	public int GetPlatformIndex(int IndexInArray) {
-		counterce++;
+		spawnCount++;
 		// Every six spawns the level rises until the maximum.
-		if (counterce > 5) {
+		if (spawnCount > 5) {
 			if (currentDifficultyLevel < maxDifficultyLevel) {
-				counterce = 0;
+				spawnCount = 0;
 				currentDifficultyLevel++;
 			}
 		} 
